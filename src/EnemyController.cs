@@ -958,6 +958,11 @@ public class EnemyController : MonoBehaviour
 			// Entry walk moves in local space without steering, toward the direction LookAt gave
 			// in SetSPPos.
 			transform.Translate(-0.05f * speed, 0f, 0.4f * speed);
+			// Once the marker is no longer ahead, the enemy steers at the player.
+			if(Vector3.Dot(SPPosVec.transform.position - transform.position, transform.forward) <= 0)
+			{
+				SetSPPosEnd();
+			}
 		}
 	}
 	/// <summary>

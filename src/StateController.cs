@@ -158,6 +158,7 @@ public class StateController : MonoBehaviour {
 				break;
 				
 			case GlobalParam.STEP.GAMEEND:
+				GlobalParam.finalScore = GlobalParam.Score;
 				EnergyBar.SetActive(false);
 				defoltWeapon.SetActive(false);
 				break;
@@ -185,6 +186,16 @@ public class StateController : MonoBehaviour {
 			}else{
 				GlobalParam.nextStep = GlobalParam.STEP.TURTREAL;
 			}
+		}
+	}
+
+	/// <summary>
+	/// The title's rush button: starts like GameStart, in mode 1.
+	/// </summary>
+	public void GameStartRush(){
+		if(!GlobalParam.popShow){
+			GameStart();
+			GlobalParam.gamemode = 1;
 		}
 	}
 
