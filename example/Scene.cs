@@ -26,7 +26,7 @@ public class Scene {
 	static GameObject Make(string name, GameObject parent = null, string tag = "Untagged", bool active = true){
 		GameObject go = new GameObject(name);
 		go.tag = tag;
-		go.activeSelf = active;
+		go.SetActive(active);
 		if(parent != null){
 			go.transform.parent = parent.transform;
 		}

@@ -5,15 +5,13 @@ public class DialogManager {
 	public static DialogManager Instance = new DialogManager();
 	/// <summary>The last dialog shown, kept for the host.</summary>
 	public string lastDialog;
-	string decide;
 
-	public void SetLabel(string decide, string cancel, string close){
-		this.decide = decide;
-	}
+	// The buttons' labels; nothing is drawn, so they are not kept.
+	public void SetLabel(string decide, string cancel, string close){ }
 
 	public void ShowSubmitDialog(string title, string message, Action<bool> callback){
 		lastDialog = title + ": " + message;
-		Console.WriteLine("dialog: " + lastDialog + " [" + decide + "]");
+		Console.WriteLine("dialog: " + lastDialog);
 		callback(true);
 	}
 }
