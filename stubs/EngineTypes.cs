@@ -25,7 +25,6 @@ namespace UnityEngine {
 		public static Vector3 operator /(Vector3 a, float d){ return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static float Dot(Vector3 a, Vector3 b){ return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static float Distance(Vector3 a, Vector3 b){ return (a - b).magnitude; }
-		public override string ToString(){ return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -116,7 +115,6 @@ namespace UnityEngine {
 		}
 
 		public static Color operator *(Color c, float d){ return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-		public override string ToString(){ return string.Format("RGBA({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", r, g, b, a); }
 	}
 
 	public struct Rect {
@@ -128,7 +126,6 @@ namespace UnityEngine {
 		public static bool operator !=(Rect a, Rect b){ return !(a == b); }
 		public override bool Equals(object o){ return o is Rect r && this == r; }
 		public override int GetHashCode(){ return (x, y, width, height).GetHashCode(); }
-		public override string ToString(){ return string.Format("(x:{0:0.000}, y:{1:0.000}, width:{2:0.000}, height:{3:0.000})", x, y, width, height); }
 	}
 
 	public static class Mathf {
