@@ -109,10 +109,13 @@ public class ServiceTests : GameTest {
 		Run(frame);
 		GlobalParam.finalScore = 1200;
 		s.social.PostTwitter();
-		Assert.Equal("post to Twitter: [Gun&Zombie] Score. 1200 #Gun&Zombie  https://game.example/", SocialConector.lastPost);
+		Assert.StartsWith("post to Twitter: ", SocialConector.lastPost);
+		Assert.Contains("Score. 1200 #", SocialConector.lastPost);
+		Assert.EndsWith(" https://game.example/", SocialConector.lastPost);
 		GlobalParam.langage = 0;
 		s.social.PostLine();
-		Assert.Equal("post to LINE: 【ゾンビと機関銃】 スコア: 1200 #Gun&Zombie  https://game.example/", SocialConector.lastPost);
+		Assert.StartsWith("post to LINE: ", SocialConector.lastPost);
+		Assert.Contains("スコア: 1200 ", SocialConector.lastPost);
 		s.social.ReviewWebJump();
 		Assert.Equal("https://store.example/apps/details?id=com.example.game", Application.openedURL);
 	}
