@@ -43,12 +43,12 @@ public class AILook : MonoBehaviour {
 			}
 			
 		}else{
+			float cloneDis =  int.MaxValue;
 			for(int u = 0; u < TargetTag.Length;u++){
 				if(GameObject.FindGameObjectsWithTag(TargetTag[u]).Length > 0){
 					GameObject[] targets = GameObject.FindGameObjectsWithTag(TargetTag[u]);
 					// The nearest object across all tags wins. A new random weapon is rolled each
 					// time a closer one is found.
-					float cloneDis =  int.MaxValue;
 					for(int i = 0;i<targets.Length;i++){
 						float tmpDis = Vector3.Distance(targets[i].transform.position,transform.position);
 						if(cloneDis > tmpDis){

@@ -15,8 +15,8 @@ public class EnemyController : MonoBehaviour
 	public GameObject headCollider;
 	
 	/// <summary>
-	/// Left null, Start sets it to "idle_normal"; a spawner may preset it, for example "burrowUp"
-	/// or "BEGINMOVE", before Start runs.
+	/// Left null or empty, Start sets it to "idle_normal"; a spawner may preset it, for example
+	/// "burrowUp" or "BEGINMOVE", before Start runs.
 	/// </summary>
 	public string state;
 	int rnd;
@@ -79,7 +79,7 @@ public class EnemyController : MonoBehaviour
 											transform.localScale.z * scaleRnd[2]);
 		
 		// Applied after the scaling so a preset state is kept.
-		if(state == null)
+		if(string.IsNullOrEmpty(state))
 		{
 			state = "idle_normal";
 		}
@@ -868,6 +868,11 @@ public class EnemyController : MonoBehaviour
 		if(state == "hit1" && !animation.IsPlaying("hit1") )
 		{
 			animation.CrossFade("hit1",0.2f);	
+		}
+		
+		if(state == "hit2" && !animation.IsPlaying("hit2") )
+		{
+			animation.CrossFade("hit2",0.2f);	
 		}
 		
 		if(state == "burrowUp" && !animation.IsPlaying("burrowUp"))

@@ -70,7 +70,11 @@ public class EnemyTests : GameTest {
 		NoSpawns();
 		GameObject e = Spawn(0, 0, 0, 10);
 		EnemyController enemy = e.GetComponent<EnemyController>();
+		// A state left empty, as a scene saves it, starts idle too.
+		EnemyController blank = Spawn(0, 2, 0, 10).GetComponent<EnemyController>();
+		blank.state = "";
 		Run(frame);
+		Assert.Equal("idle_normal", blank.state);
 		Vector3 scale = e.transform.localScale;
 		Assert.True(new[]{ scale.x, scale.y, scale.z }.All(v => v >= 0.9f && v <= 1.2f) && scale.x != scale.y);
 		string[] walks = { "funnyWalk", "funnierWalk", "shamble", "simpleWalk" };
