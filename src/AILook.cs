@@ -24,9 +24,9 @@ public class AILook : MonoBehaviour {
 			//ターゲットがあったら
 			
 			//回転を取得
-			Quaternion targetTransForm = Quaternion.LookRotation(target.transform.position - transform.position);
+			Quaternion targetRotation = Quaternion.LookRotation(target.transform.position - transform.position);
 			//自分の回転に設定
-			transform.rotation = Quaternion.Lerp(transform.rotation,targetTransForm,Time.deltaTime * 3.0f);
+			transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,Time.deltaTime * 3.0f);
 			
 			//ターゲットが正面向いてるかどうか？
 			Vector3 to = (target.transform.position - transform.position).normalized;
@@ -43,7 +43,7 @@ public class AILook : MonoBehaviour {
 			}
 			
 		}else{
-			float cloneDis =  int.MaxValue;
+			float nearestDis =  int.MaxValue;
 			for(int u = 0; u < TargetTag.Length;u++){
 				if(GameObject.FindGameObjectsWithTag(TargetTag[u]).Length > 0){
 					GameObject[] targets = GameObject.FindGameObjectsWithTag(TargetTag[u]);
@@ -51,8 +51,8 @@ public class AILook : MonoBehaviour {
 					// time a closer one is found.
 					for(int i = 0;i<targets.Length;i++){
 						float tmpDis = Vector3.Distance(targets[i].transform.position,transform.position);
-						if(cloneDis > tmpDis){
-							cloneDis = tmpDis;
+						if(nearestDis > tmpDis){
+							nearestDis = tmpDis;
 							target =  targets[i];
 							if(weapon){
 								indexWeapon = Random.Range(0, weapon.WeaponLists.Length);
